@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
+using System.Runtime.InteropServices;
 
 namespace zadanie12032008_pokus2
 {
@@ -16,6 +17,7 @@ namespace zadanie12032008_pokus2
 		private unsafe void* aktivne;
 		private unsafe void* hrany;
 		private unsafe void* hrany2;
+		private System.Collections.ArrayList vrcholy = new System.Collections.ArrayList();
 
 		private System.Windows.Forms.Button vymaz;
 		private System.Windows.Forms.Button obrys;
@@ -23,6 +25,15 @@ namespace zadanie12032008_pokus2
         /// Required designer variable.
         /// </summary>
         private System.ComponentModel.Container components = null;
+
+        public Form1()
+        {
+            InitializeComponent();
+            grafika = pictureBox1.CreateGraphics();
+            Pero1 = new Pen(Color.Black);
+            Pero2 = new Pen(Color.Red);
+            this.pictureBox1.MouseDown += new System.Windows.Forms.MouseEventHandler(this.pictureBox1_MouseDown);
+        }
 
         protected override void Dispose( bool disposing )
         {
@@ -126,5 +137,104 @@ namespace zadanie12032008_pokus2
 		{
 			grafika.Clear(Color.White);
 		}
+
+		private void pictureBox1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
+		{
+			vrcholy.Add(new Point(e.X, e.Y));
+			grafika.DrawRectangle(Pero1, e.X - 1, e.Y - 1, 2, 2);
+		}
+
+		private unsafe void obrys_Click(object sender, System.EventArgs e)
+		{
+			if (vrcholy.Count < 3)
+			{
+				error.Text = "treba kliknut aspon 3 vrcholy";
+				return;
+			}
+			while (hrany != null)
+			{
+				hrana* h = (hrana*)hrany;
+				hrany = h->dalsia;
+				Marshal.FreeHGlobal((IntPtr)h);
+			}
+			for (int i = 0; i < vrcholy.Count; i++)
+			{
+				Point a = (Point)vrcholy[i], b = (Point)vrcholy[(i + 1) % vrcholy.Count];
+				grafika.DrawLine(Pero1, a, b);
+				if (a.Y == b.Y)
+					continue;
+				if (a.Y > b.Y)
+				{
+					Point c = a; a = b; b = c;
+				}
+				hrana* h = (hrana*)Marshal.AllocHGlobal(sizeof(hrana));
+				h->ymin = a.Y;
+				h->ymax = b.Y;
+				h->x = a.X;
+				h->dx = (float)(b.X - a.X) / (b.Y - a.Y);
+				h->dalsia = (hrana*)hrany;
+				hrany = h;
+			}
+			vrcholy.Clear();
+			error.Text = "";
+		}
+
+		private unsafe void kresli_Click(object sender, System.EventArgs e)
+		{
+			if (hrany == null)
+			{
+				error.Text = "najprv treba nakreslit obrys";
+				return;
+			}
+			hrana* tabulka = null;
+			for (hrana* h = (hrana*)hrany; h != null; h = h->dalsia)
+			{
+				hrana* k = (hrana*)Marshal.AllocHGlobal(sizeof(hrana));
+				*k = *h;
+				hrana** p = &tabulka;
+				while (*p != null && (*p)->ymin <= k->ymin)
+					p = &(*p)->dalsia;
+				k->dalsia = *p;
+				*p = k;
+			}
+			hrany2 = tabulka;
+			for (int y = tabulka->ymin; hrany2 != null || aktivne != null; y++)
+			{
+				while (hrany2 != null && ((hrana*)hrany2)->ymin == y)
+				{
+					hrana* h = (hrana*)hrany2;
+					hrany2 = h->dalsia;
+					h->dalsia = (hrana*)aktivne;
+					aktivne = h;
+				}
+				System.Collections.ArrayList xs = new System.Collections.ArrayList();
+				hrana* zostava = null;
+				for (hrana* h = (hrana*)aktivne, d; h != null; h = d)
+				{
+					d = h->dalsia;
+					if (h->ymax == y)
+						Marshal.FreeHGlobal((IntPtr)h);
+					else
+					{
+						xs.Add(h->x);
+						h->x += h->dx;
+						h->dalsia = zostava;
+						zostava = h;
+					}
+				}
+				aktivne = zostava;
+				xs.Sort();
+				for (int i = 0; i + 1 < xs.Count; i += 2)
+					grafika.DrawLine(Pero2, (float)xs[i], y, (float)xs[i + 1], y);
+			}
+			error.Text = "";
+		}
+	}
+
+	unsafe struct hrana
+	{
+		public int ymin, ymax;
+		public float x, dx;
+		public hrana* dalsia;
 	}
 }
