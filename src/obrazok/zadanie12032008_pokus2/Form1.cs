@@ -207,7 +207,7 @@ namespace zadanie12032008_pokus2
 					h->dalsia = (hrana*)aktivne;
 					aktivne = h;
 				}
-				System.Collections.ArrayList xs = new System.Collections.ArrayList();
+				System.Collections.ArrayList priesecniky = new System.Collections.ArrayList();
 				hrana* zostava = null;
 				for (hrana* h = (hrana*)aktivne, d; h != null; h = d)
 				{
@@ -216,16 +216,16 @@ namespace zadanie12032008_pokus2
 						Marshal.FreeHGlobal((IntPtr)h);
 					else
 					{
-						xs.Add(h->x);
+						priesecniky.Add(h->x);
 						h->x += h->dx;
 						h->dalsia = zostava;
 						zostava = h;
 					}
 				}
 				aktivne = zostava;
-				xs.Sort();
-				for (int i = 0; i + 1 < xs.Count; i += 2)
-					grafika.DrawLine(Pero2, (float)xs[i], y, (float)xs[i + 1], y);
+				priesecniky.Sort();
+				for (int i = 0; i + 1 < priesecniky.Count; i += 2)
+					grafika.DrawLine(Pero2, (float)priesecniky[i], y, (float)priesecniky[i + 1], y);
 			}
 			error.Text = "";
 		}
