@@ -51,12 +51,16 @@ public class Form1Tests : IDisposable
     }
 
     [Fact]
-    public void VymazLeavesThePictureWhite()
+    public void VymazLeavesThePictureWhiteAndForgetsTheClickedVertices()
     {
         Click(50, 50, 150, 50, 100, 150);
         Press("obrys");
+        Click(300, 300);
         Press("vymaz");
         AssertColor(Color.White, Shot(), 100, 50);
+        Click(300, 50, 350, 50);
+        Press("obrys");
+        Assert.NotEqual("", form.Controls["error"].Text);
     }
 
     [Fact]

@@ -136,6 +136,7 @@ namespace zadanie12032008_pokus2
 		private void vymaz_Click(object sender, System.EventArgs e)
 		{
 			grafika.Clear(Color.White);
+			vrcholy.Clear();
 		}
 
 		private void pictureBox1_MouseDown(object sender, System.Windows.Forms.MouseEventArgs e)
