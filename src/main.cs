@@ -8,10 +8,9 @@ class Module
         return WinMain(null, null, null, 0);
     }
 
-    public static unsafe int WinMain(global::HINSTANCE__* hInstance, global::HINSTANCE__* hPrevInstance, sbyte* lpCmdLine, int nCmdShow)
+    public static unsafe int WinMain(HINSTANCE__* hInstance, HINSTANCE__* hPrevInstance, sbyte* lpCmdLine, int nCmdShow)
     {
         System.Windows.Forms.Application.Run(new zadanie12032008_pokus2.Form1());
-        int @after = 0;
-        return @after;
+        return 0;
     }
 }
