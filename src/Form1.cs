@@ -14,9 +14,9 @@ namespace zadanie12032008_pokus2
 		private System.Windows.Forms.Label error;
 		private System.Drawing.Graphics grafika;
 		private System.Drawing.Pen Pero1,Pero2;
-		private unsafe void* aktivne;
-		private unsafe void* hrany;
-		private unsafe void* hrany2;
+		private unsafe hrana* aktivne;
+		private unsafe hrana* hrany;
+		private unsafe hrana* hrany2;
 		private System.Collections.ArrayList vrcholy = new System.Collections.ArrayList();
 
 		private System.Windows.Forms.Button vymaz;
@@ -154,7 +154,7 @@ namespace zadanie12032008_pokus2
 			}
 			while (hrany != null)
 			{
-				hrana* h = (hrana*)hrany;
+				hrana* h = hrany;
 				hrany = h->dalsia;
 				Marshal.FreeHGlobal((IntPtr)h);
 			}
@@ -173,7 +173,7 @@ namespace zadanie12032008_pokus2
 				h->ymax = b.Y;
 				h->x = a.X;
 				h->dx = (float)(b.X - a.X) / (b.Y - a.Y);
-				h->dalsia = (hrana*)hrany;
+				h->dalsia = hrany;
 				hrany = h;
 			}
 			vrcholy.Clear();
@@ -188,7 +188,7 @@ namespace zadanie12032008_pokus2
 				return;
 			}
 			hrana* tabulka = null;
-			for (hrana* h = (hrana*)hrany; h != null; h = h->dalsia)
+			for (hrana* h = hrany; h != null; h = h->dalsia)
 			{
 				hrana* k = (hrana*)Marshal.AllocHGlobal(sizeof(hrana));
 				*k = *h;
@@ -201,16 +201,16 @@ namespace zadanie12032008_pokus2
 			hrany2 = tabulka;
 			for (int y = tabulka->ymin; hrany2 != null || aktivne != null; y++)
 			{
-				while (hrany2 != null && ((hrana*)hrany2)->ymin == y)
+				while (hrany2 != null && hrany2->ymin == y)
 				{
-					hrana* h = (hrana*)hrany2;
+					hrana* h = hrany2;
 					hrany2 = h->dalsia;
-					h->dalsia = (hrana*)aktivne;
+					h->dalsia = aktivne;
 					aktivne = h;
 				}
 				System.Collections.ArrayList priesecniky = new System.Collections.ArrayList();
 				hrana* zostava = null;
-				for (hrana* h = (hrana*)aktivne, d; h != null; h = d)
+				for (hrana* h = aktivne, d; h != null; h = d)
 				{
 					d = h->dalsia;
 					if (h->ymax == y)
